@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Static state shared across scripts; statics survive level loads, so each owner resets its own
+/// fields in Start.
+/// </summary>
+[System.Serializable]
+public class @global : MonoBehaviour
+{
+    [System.NonSerialized]
+    public static Transform pref_cam;
+    [System.NonSerialized]
+    public static Transform pref_player;
+    [System.NonSerialized]
+    public static Transform pref_spear;
+    [System.NonSerialized]
+    public static Transform pref_message;
+    [System.NonSerialized]
+    public static bool lost;
+    [System.NonSerialized]
+    public static bool player_left;
+    [System.NonSerialized]
+    public static float player_speed = 7f;
+    [System.NonSerialized]
+    public static float player_jump = 22f;
+    [System.NonSerialized]
+    public static float shield_power = 10f;
+    [System.NonSerialized]
+    public static bool player_hasspear = true;
+}
