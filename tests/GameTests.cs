@@ -117,7 +117,9 @@ public class GameTests
         Assert.Equal(12f, Velocity("bash(Clone)").x);
         Play("enter bash(Clone) crate", "enter bash(Clone) cracked_wall");
         Assert.Equal(300f / 60f, Velocity("crate").x);
-        Find("cracked_wall").GetComponent<Collider2D>().enabled = true;
+        Collider2D wall = Find("cracked_wall").GetComponent<Collider2D>();
+        Assert.False(wall.enabled);
+        wall.enabled = true;
         Play("enter bash(Clone) cracked_wall");
         Assert.Equal(1, Count("sound crumble from cracked_wall"));
         Play("wait 0.3");
