@@ -14,7 +14,8 @@ public class scr_message_trigger : MonoBehaviour
         // non-intro zone.
         if (Input.GetButtonDown("Accept") && showing_message && !intro && (bool)pref_message2)
         {
-            UnityEngine.Object.Destroy(msg.gameObject);
+            if ((bool)msg)
+                UnityEngine.Object.Destroy(msg.gameObject);
             msg = (Transform)UnityEngine.Object.Instantiate(pref_message2, transform.position, pref_message.rotation);
         }
     }
@@ -36,7 +37,8 @@ public class scr_message_trigger : MonoBehaviour
     {
         if (coll.transform == @global.pref_player && !intro)
         {
-            UnityEngine.Object.Destroy(msg.gameObject);
+            if ((bool)msg)
+                UnityEngine.Object.Destroy(msg.gameObject);
             showing_message = false;
         }
     }
