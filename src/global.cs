@@ -8,13 +8,13 @@ using UnityEngine;
 public class @global : MonoBehaviour
 {
     [System.NonSerialized]
-    public static Transform pref_cam;
+    public static Transform cam;
     [System.NonSerialized]
-    public static Transform pref_player;
+    public static Transform player;
     [System.NonSerialized]
-    public static Transform pref_spear;
+    public static Transform spear;
     [System.NonSerialized]
-    public static Transform pref_message;
+    public static Transform message;
     [System.NonSerialized]
     public static bool lost;
     [System.NonSerialized]

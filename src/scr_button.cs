@@ -20,7 +20,7 @@ public class scr_button : MonoBehaviour
     {
         // With noplayer set, the player cannot press the button; only other colliders such as
         // crates can.
-        if (!noplayer || noplayer && col.transform != @global.pref_player)
+        if (!noplayer || noplayer && col.transform != @global.player)
         {
             spr.sprite = sprites[1];
             sdoor.Open();

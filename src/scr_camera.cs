@@ -6,7 +6,7 @@ public class scr_camera : MonoBehaviour
     public Transform screen_dim;
     public virtual void Start()
     {
-        @global.pref_cam = transform;
+        @global.cam = transform;
         // The dimming overlay is spawned at the world origin, not at the camera.
         UnityEngine.Object.Instantiate(screen_dim, Vector3.zero, Quaternion.identity);
     }
@@ -18,10 +18,10 @@ public class scr_camera : MonoBehaviour
     public virtual void LateUpdate()
     {
         Vector3 pos = transform.position;
-        pos.x = Mathf.Lerp(transform.position.x, @global.pref_player.position.x, 4f * Time.deltaTime);
+        pos.x = Mathf.Lerp(transform.position.x, @global.player.position.x, 4f * Time.deltaTime);
         transform.position = pos;
         pos = transform.position;
-        pos.y = Mathf.Lerp(transform.position.y, @global.pref_player.position.y + 1f, 4f * Time.deltaTime);
+        pos.y = Mathf.Lerp(transform.position.y, @global.player.position.y + 1f, 4f * Time.deltaTime);
         transform.position = pos;
     }
 }

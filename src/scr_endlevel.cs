@@ -8,7 +8,7 @@ public class scr_endlevel : MonoBehaviour
     /// </summary>
     public virtual void OnTriggerEnter2D(Collider2D coll)
     {
-        if (coll.transform == @global.pref_player)
+        if (coll.transform == @global.player)
             Application.LoadLevel(Application.loadedLevel + 1);
     }
 }

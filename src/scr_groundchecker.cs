@@ -23,7 +23,7 @@ public class scr_groundchecker : MonoBehaviour
             // The landing sound is skipped if the player left the ground less than 0.2 s ago, so
             // short hops and edge bumps stay quiet.
             if (!(land_time >= Time.time - 0.2f))
-                if (coll.transform == @global.pref_spear)
+                if (coll.transform == @global.spear)
                     paudio.PlayOneShot(land_spear, 1f); else
                     paudio.PlayOneShot(land_sound, 1f);
         }

@@ -25,9 +25,9 @@ public class scr_message : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        if ((bool)@global.pref_message)
-            UnityEngine.Object.Destroy(@global.pref_message.gameObject);
-        @global.pref_message = transform;
+        if ((bool)@global.message)
+            UnityEngine.Object.Destroy(@global.message.gameObject);
+        @global.message = transform;
         audio.clip = sound;
         audio.Play();
         // One second of delay before the first character appears.

@@ -22,7 +22,7 @@ public class scr_message_trigger : MonoBehaviour
 
     public virtual void OnTriggerEnter2D(Collider2D coll)
     {
-        if (coll.transform == @global.pref_player)
+        if (coll.transform == @global.player)
         {
             msg = (Transform)UnityEngine.Object.Instantiate(pref_message, transform.position, pref_message.rotation);
             showing_message = true;
@@ -35,7 +35,7 @@ public class scr_message_trigger : MonoBehaviour
 
     public virtual void OnTriggerExit2D(Collider2D coll)
     {
-        if (coll.transform == @global.pref_player && !intro)
+        if (coll.transform == @global.player && !intro)
         {
             if ((bool)msg)
                 UnityEngine.Object.Destroy(msg.gameObject);

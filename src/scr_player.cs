@@ -21,7 +21,7 @@ public class scr_player : MonoBehaviour
 
     public virtual void Start()
     {
-        @global.pref_player = transform;
+        @global.player = transform;
         @global.player_hasspear = true;
         @global.player_left = false;
     }

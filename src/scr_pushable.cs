@@ -16,7 +16,7 @@ public class scr_pushable : MonoBehaviour
     /// </summary>
     public virtual void OnCollisionEnter2D(Collision2D coll)
     {
-        if (coll.transform != @global.pref_player)
+        if (coll.transform != @global.player)
         {
             float speed = rigidbody2D.velocity.magnitude;
             if (!(speed <= 0.01f) && !(Time.time <= sound_time + 0.2f))

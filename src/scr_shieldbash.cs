@@ -16,7 +16,7 @@ public class scr_shieldbash : MonoBehaviour
             Vector2 velocity = rigidbody2D.velocity;
             // The bash moves 5 units/s away from the player on top of the player's own speed, so
             // it keeps ahead while running.
-            velocity.x = -5 + @global.pref_player.rigidbody2D.velocity.x;
+            velocity.x = -5 + @global.player.rigidbody2D.velocity.x;
             rigidbody2D.velocity = velocity;
             Vector3 angles = transform.localEulerAngles;
             angles.y = 180;
@@ -24,7 +24,7 @@ public class scr_shieldbash : MonoBehaviour
         } else
         {
             Vector2 velocity = rigidbody2D.velocity;
-            velocity.x = 5 + @global.pref_player.rigidbody2D.velocity.x;
+            velocity.x = 5 + @global.player.rigidbody2D.velocity.x;
             rigidbody2D.velocity = velocity;
         }
     }

@@ -17,7 +17,7 @@ public class scr_spear : MonoBehaviour
     private float spd;
     public virtual void Start()
     {
-        @global.pref_spear = transform;
+        @global.spear = transform;
         // Thrown at 20 units/s; a left throw flips Y scale, which the return code reads to pick
         // the 180-degree angle.
         if (@global.player_left)
@@ -42,7 +42,7 @@ public class scr_spear : MonoBehaviour
     {
         // The spear returns on Fire1 once it is stuck, or by itself when more than 20 units away
         // from the player horizontally.
-        if (!returning && Input.GetButtonDown("Fire1") && stopped || !returning && !(Mathf.Abs(transform.position.x - @global.pref_player.position.x) <= 20))
+        if (!returning && Input.GetButtonDown("Fire1") && stopped || !returning && !(Mathf.Abs(transform.position.x - @global.player.position.x) <= 20))
         {
             ret.Play();
             audio.PlayOneShot(return_sound, 1f);
@@ -55,7 +55,7 @@ public class scr_spear : MonoBehaviour
         }
         if (returning)
         {
-            Vector2 dir = new Vector2(@global.pref_player.position.x - transform.position.x, @global.pref_player.position.y - transform.position.y).normalized;
+            Vector2 dir = new Vector2(@global.player.position.x - transform.position.x, @global.player.position.y - transform.position.y).normalized;
             // Return speed builds by 0.2 units per frame each second, so the spear speeds up the
             // longer it flies.
             spd += Time.deltaTime / 5;
@@ -78,8 +78,8 @@ public class scr_spear : MonoBehaviour
             }
             // It is caught when within one step on both axes; spr.enabled makes the pickup happen
             // once, and the 1 s Destroy delay lets the return sound finish.
-            if (!(Mathf.Abs(transform.position.x - @global.pref_player.position.x) >= spd))
-                if (!(Mathf.Abs(transform.position.y - @global.pref_player.position.y) >= spd) && spr.enabled)
+            if (!(Mathf.Abs(transform.position.x - @global.player.position.x) >= spd))
+                if (!(Mathf.Abs(transform.position.y - @global.player.position.y) >= spd) && spr.enabled)
                 {
                     UnityEngine.Object.Destroy(gameObject, 1f);
                     @global.player_hasspear = true;
