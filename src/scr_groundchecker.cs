@@ -9,7 +9,7 @@ public class scr_groundchecker : MonoBehaviour
     public AudioClip land_spear;
     public AudioSource paudio;
     private bool grounded;
-    private float land_time;
+    private float leave_time;
     /// <summary>
     /// The grounded flag makes this run once per landing, not on every stay frame.
     /// </summary>
@@ -22,7 +22,7 @@ public class scr_groundchecker : MonoBehaviour
             anim.SetBool("airborn", false);
             // The landing sound is skipped if the player left the ground less than 0.2 s ago, so
             // short hops and edge bumps stay quiet.
-            if (!(land_time >= Time.time - 0.2f))
+            if (!(leave_time >= Time.time - 0.2f))
                 if (coll.transform == @global.spear)
                     paudio.PlayOneShot(land_spear, 1f); else
                     paudio.PlayOneShot(land_sound, 1f);
@@ -37,6 +37,6 @@ public class scr_groundchecker : MonoBehaviour
         scr.grounded = false;
         grounded = false;
         anim.SetBool("airborn", true);
-        land_time = Time.time;
+        leave_time = Time.time;
     }
 }

@@ -11,7 +11,7 @@ public class scr_spear : MonoBehaviour
     public Transform trace;
     public AudioClip hit_sound;
     public AudioClip return_sound;
-    private float left;
+    private float direction;
     private bool returning;
     private bool stopped;
     private float spd;
@@ -28,13 +28,13 @@ public class scr_spear : MonoBehaviour
             Vector3 scale = transform.localScale;
             scale.y = -1;
             transform.localScale = scale;
-            left = -1;
+            direction = -1;
         } else
         {
             Vector2 velocity = rigidbody2D.velocity;
             velocity.x = 20;
             rigidbody2D.velocity = velocity;
-            left = 1;
+            direction = 1;
         }
     }
 
@@ -100,7 +100,7 @@ public class scr_spear : MonoBehaviour
             Vector3 pos = transform.position;
             // The spear moves 1/6 unit further in the throw direction so it looks stuck in the
             // wall.
-            pos.x = transform.position.x + left / 6;
+            pos.x = transform.position.x + direction / 6;
             transform.position = pos;
             // Layer 0 is the Unity default layer.
             gameObject.layer = 0;
