@@ -25,7 +25,7 @@ public class scr_message : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        if ((bool)@global.message)
+        if (@global.message)
             UnityEngine.Object.Destroy(@global.message.gameObject);
         @global.message = transform;
         audio.clip = sound;

@@ -12,9 +12,9 @@ public class scr_message_trigger : MonoBehaviour
     {
         // Accept swaps the message for the second one, if one is set, while the player stands in a
         // non-intro zone.
-        if (Input.GetButtonDown("Accept") && showing_message && !intro && (bool)pref_message2)
+        if (Input.GetButtonDown("Accept") && showing_message && !intro && pref_message2)
         {
-            if ((bool)msg)
+            if (msg)
                 UnityEngine.Object.Destroy(msg.gameObject);
             msg = (Transform)UnityEngine.Object.Instantiate(pref_message2, transform.position, pref_message.rotation);
         }
@@ -37,7 +37,7 @@ public class scr_message_trigger : MonoBehaviour
     {
         if (coll.transform == @global.player && !intro)
         {
-            if ((bool)msg)
+            if (msg)
                 UnityEngine.Object.Destroy(msg.gameObject);
             showing_message = false;
         }

@@ -45,7 +45,7 @@ public class scr_shieldbash : MonoBehaviour
         // applied at the bash position.
         if (coll.gameObject.layer == 11)
             if (!@global.player_left)
-                coll.rigidbody2D.AddForceAtPosition(new Vector2(@global.shield_power, 0f) * 30f, (Vector2)transform.position, ForceMode2D.Impulse); else
-                coll.rigidbody2D.AddForceAtPosition(new Vector2(-@global.shield_power, 0f) * 30f, (Vector2)transform.position, ForceMode2D.Impulse);
+                coll.rigidbody2D.AddForceAtPosition(new Vector2(@global.shield_power, 0f) * 30f, transform.position, ForceMode2D.Impulse); else
+                coll.rigidbody2D.AddForceAtPosition(new Vector2(-@global.shield_power, 0f) * 30f, transform.position, ForceMode2D.Impulse);
     }
 }

@@ -92,7 +92,7 @@ public class scr_spear : MonoBehaviour
     public virtual void OnCollisionEnter2D(Collision2D coll)
     {
         // The Rigidbody2D is removed on the first hit, so later collisions do nothing.
-        if ((bool)rigidbody2D)
+        if (rigidbody2D)
         {
             audio.PlayOneShot(hit_sound, 1f);
             transform.parent = coll.transform;
