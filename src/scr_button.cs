@@ -36,8 +36,7 @@ public class scr_button : MonoBehaviour
         if (trigger)
         {
             spr.sprite = sprites[0];
-            if (trigger)
-                sdoor.Close();
+            sdoor.Close();
             audio.PlayOneShot(sounds[1], 1f);
         }
     }
